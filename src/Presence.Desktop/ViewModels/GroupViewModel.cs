@@ -254,6 +254,7 @@ namespace Presence.Desktop.ViewModels
                     Users.Remove(user);
                 }
             }
+            RefreshGroups(); // иначе удалённые вернутся в список при смене сортировки
         }
 
         private void DeleteUser(UserPresenter user)
