@@ -30,7 +30,10 @@ namespace Presence.Tests
             var groupId = TestData.NewGroup("Борисова", "Андреев", "Волков");
             TestData.NewGroup("Чужой");
 
-            Assert.Equal(new[] { "Андреев", "Борисова", "Волков" }, Names(Choose(groupId)).OrderBy(name => name));
+            var viewModel = Choose(groupId);
+            Assert.Equal(new[] { "Андреев", "Борисова", "Волков" }, Names(viewModel).OrderBy(name => name));
+            // ComboBox показывает выбранную группу, только пока она есть в Groups
+            Assert.Contains(viewModel.SelectedGroupItem, viewModel.Groups);
         }
 
         [Fact]
@@ -87,6 +90,7 @@ namespace Presence.Tests
             viewModel.NewFIO = "Андреев Пётр";
             viewModel.UpdateUserFIOCommand.Execute(viewModel.Users.Single()).Subscribe();
             Assert.Equal(new[] { "Андреев Пётр" }, Names(viewModel));
+            Assert.Contains(viewModel.SelectedGroupItem, viewModel.Groups);
             Assert.Equal(new[] { "Андреев Пётр" }, TestData.StoredFios(groupId));
         }
     }

@@ -53,6 +53,11 @@ namespace Presence.Tests
             var users = Listed(groupId).Users.ToList();
             Assert.Equal(new[] { "Иванов", "Новиков", "Орлов" }, users.Select(user => user.FIO).OrderBy(fio => fio));
             Assert.Equal(3, users.Select(user => user.Guid).Where(guid => guid != Guid.Empty).Distinct().Count());
+
+            // Занятый Guid: ошибка, но следующий студент всё равно сохраняется
+            Assert.ThrowsAny<Exception>(() => Users.CreateUser(new User { Guid = users[0].Guid, FIO = "Дубль", Group = new Group { ID = group.ID } }));
+            Assert.True(Users.CreateUser(new User { FIO = "Павлов", Group = new Group { ID = group.ID, Name = group.Name } }));
+            Assert.Equal(new[] { "Иванов", "Новиков", "Орлов", "Павлов" }, TestData.StoredFios(groupId));
         }
 
         [Fact]

@@ -15,9 +15,14 @@ namespace Demo.Data.Repository
         public bool CreateUser(UserDao user)
         {
             _context.Users.Add(user);
-            var saved = _context.SaveChanges() > 0;
-            _context.Entry(user).State = EntityState.Detached;
-            return saved;
+            try
+            {
+                return _context.SaveChanges() > 0;
+            }
+            finally
+            {
+                _context.Entry(user).State = EntityState.Detached;
+            }
         }
 
         public bool RemoveUserByGuid(Guid guid) =>

@@ -104,7 +104,6 @@ namespace Presence.Desktop.ViewModels
             RefreshGroups();
             this.WhenAnyValue(vm => vm.SelectedGroupItem)
              .Subscribe(group => {
-                 RefreshGroups();
                  SetUsers();
              });
 
@@ -158,6 +157,7 @@ namespace Presence.Desktop.ViewModels
         // Методы выполнения команд
         private void RefreshGroups()
         {
+            var selectedGroupId = SelectedGroupItem?.Id;
             _groups.Clear();
             foreach (var group in _groupUseCase.GetAllGroupsWithUsers())
             {
@@ -176,6 +176,8 @@ namespace Presence.Desktop.ViewModels
 
                 _groups.Add(newGroup);
             }
+            // Выбор переходит на новый экземпляр группы, иначе ComboBox его теряет
+            SelectedGroupItem = _groups.FirstOrDefault(it => it.Id == selectedGroupId);
         }
 
         private void RemoveUsersByGroup()
