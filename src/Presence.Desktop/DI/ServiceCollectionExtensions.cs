@@ -6,7 +6,7 @@ using Presence.Desktop.ViewModels;
 
 namespace Presence.Desktop.DI
 {
-    public static class ServiceColletionExtensions
+    public static class ServiceCollectionExtensions
     {
         public static void AddCommonService(this IServiceCollection collection)
         {
