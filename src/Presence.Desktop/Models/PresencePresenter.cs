@@ -5,7 +5,7 @@ namespace Presence.Desktop.Models
     public class PresencePresenter
     {
         public int UserGuid { get; set; }
-        public bool IsAttedance { get; set; }
+        public bool IsAttendance { get; set; }
         public DateOnly Date { get; set; }
         public int LessonNumber { get; set; }
 

@@ -278,7 +278,7 @@ namespace Presence.Desktop.ViewModels
 
             user.Name = NewFIO;
 
-          var newUseModel = new User
+          var newUserModel = new User
             {
                 Guid = user.Guid,
                 FIO = NewFIO,
@@ -289,7 +289,7 @@ namespace Presence.Desktop.ViewModels
                 }
             };
 
-            var updatedUser = _userUseCase.UpdateUser(newUseModel);
+            var updatedUser = _userUseCase.UpdateUser(newUserModel);
 
             Console.WriteLine("end");
             if (updatedUser != null)
